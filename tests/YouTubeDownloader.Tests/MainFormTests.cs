@@ -1,6 +1,7 @@
 using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using YouTubeDownloader;
 
 // Windows Forms keeps one display connection, so the window tests run one at a time.
@@ -40,6 +41,25 @@ public sealed class MainFormTests : IDisposable
             Assert.True(Find<Control>(name).Visible, name);
         }
         Assert.True(Find<Button>("downloadButton").Enabled);
+    }
+
+    [Fact]
+    public void HeroBannerClickMovesToTheNextThemeAndRecoloursTheWindow()
+    {
+        try
+        {
+            // A panel has no PerformClick; OnClick is what a mouse click on it raises.
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance)!
+                .Invoke(Find<HeroBanner>("heroBanner"), [EventArgs.Empty]);
+
+            Assert.Equal(AppTheme.BlueGlass, UiTheme.Current);
+            Assert.Equal(UiTheme.InputFill, Find<TextBox>("linkTextBox").BackColor);
+            Assert.NotEqual(Color.White, Find<TextBox>("linkTextBox").BackColor);
+        }
+        finally
+        {
+            UiTheme.SetTheme(AppTheme.Red);
+        }
     }
 
     [Fact]
