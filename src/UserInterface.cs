@@ -214,9 +214,8 @@ internal sealed class HeroBanner : Panel
                 new PointF(Width * 0.72f, Height * 0.18f),
                 new PointF(Width * 0.84f, Height * 0.98f),
                 new PointF(Width, Height * 0.42f));
-            // This pen is created inline, not with using, so it is left for finalisation instead
-            // of being disposed here.
-            e.Graphics.DrawPath(new Pen(Color.FromArgb(80, UiTheme.White), 1f), secondRibbon);
+            using Pen whiteRibbon = new(Color.FromArgb(80, UiTheme.White), 1f);
+            e.Graphics.DrawPath(whiteRibbon, secondRibbon);
             using Pen redRibbon = new(Color.FromArgb(130, UiTheme.PrimaryRed), 2f);
             e.Graphics.DrawArc(redRibbon, Width - 320, Height - 112, 330, 210, 205, 105);
         }
