@@ -306,7 +306,7 @@ internal sealed class SectionHeaderControl : Control
         _icon = icon;
         Dock = DockStyle.Fill;
         Margin = Padding.Empty;
-        Font = UiTheme.Bold(28);
+        Font = UiTheme.Bold(UiTheme.SectionFontSize);
         ForeColor = UiTheme.TextPrimary;
         BackColor = UiTheme.SurfaceFill;
         SetStyle(
@@ -383,7 +383,7 @@ internal sealed class RoundedFieldPanel : Panel
         float lineWidth = _child.Focused ? 2f : 1.5f;
         using GraphicsPath border = UiDrawing.RoundRect(
             new RectangleF(0, 0, Width, Height),
-            9f);
+            UiTheme.CornerRadius);
         using SolidBrush borderBrush = new(
             _child.Focused ? UiTheme.PrimaryRedHover : UiTheme.Border);
         e.Graphics.FillPath(borderBrush, border);
@@ -394,7 +394,7 @@ internal sealed class RoundedFieldPanel : Panel
                 lineWidth,
                 Width - lineWidth * 2,
                 Height - lineWidth * 2),
-            9f - lineWidth);
+            UiTheme.CornerRadius - lineWidth);
         using SolidBrush fillBrush = new(UiTheme.InputFill);
         e.Graphics.FillPath(fillBrush, inner);
         base.OnPaint(e);
@@ -444,7 +444,7 @@ internal sealed class RoundedComboPanel : Panel
         float lineWidth = _combo.Focused ? 2f : 1.5f;
         using GraphicsPath border = UiDrawing.RoundRect(
             new RectangleF(0, 0, Width, Height),
-            9f);
+            UiTheme.CornerRadius);
         using SolidBrush borderBrush = new(
             _combo.Focused ? UiTheme.PrimaryRedHover : UiTheme.Border);
         e.Graphics.FillPath(borderBrush, border);
@@ -455,7 +455,7 @@ internal sealed class RoundedComboPanel : Panel
                 lineWidth,
                 Width - lineWidth * 2,
                 Height - lineWidth * 2),
-            9f - lineWidth);
+            UiTheme.CornerRadius - lineWidth);
         using SolidBrush fillBrush = new(UiTheme.InputFill);
         e.Graphics.FillPath(fillBrush, inner);
         base.OnPaint(e);
@@ -518,7 +518,7 @@ internal sealed class RoundedIconButton : Button
         FlatAppearance.BorderSize = 0;
         UseVisualStyleBackColor = false;
         Cursor = Cursors.Hand;
-        Font = UiTheme.Semibold(27);
+        Font = UiTheme.Semibold(UiTheme.ActionButtonFontSize);
         SetStyle(
             ControlStyles.UserPaint
             | ControlStyles.OptimizedDoubleBuffer
@@ -573,7 +573,7 @@ internal sealed class RoundedIconButton : Button
                 : UiTheme.TextPrimary;
         using GraphicsPath outline = UiDrawing.RoundRect(
             new RectangleF(0.75f, 0.75f, Width - 1.5f, Height - 1.5f),
-            9f);
+            UiTheme.CornerRadius);
         if (!Enabled)
         {
             using SolidBrush disabledBrush = new(Color.FromArgb(225, 227, 231));
@@ -732,8 +732,8 @@ internal sealed class FooterSurface : Panel
 /// </summary>
 internal sealed class BrandTextControl : Control
 {
-    private readonly Font _firstLineFont = UiTheme.Regular(23);
-    private readonly Font _secondLineFont = UiTheme.Regular(22);
+    private readonly Font _firstLineFont = UiTheme.Regular(UiTheme.FooterFontSize);
+    private readonly Font _secondLineFont = UiTheme.Regular(UiTheme.FooterSecondaryFontSize);
 
     public BrandTextControl()
     {
@@ -837,7 +837,7 @@ internal sealed class FooterItemControl : Control
         Dock = DockStyle.Fill;
         Margin = Padding.Empty;
         BackColor = Color.Transparent;
-        Font = UiTheme.Regular(22);
+        Font = UiTheme.Regular(UiTheme.FooterSecondaryFontSize);
         ForeColor = UiTheme.TextPrimary;
     }
 
